@@ -97,7 +97,7 @@ public class GameSelect : GameComponent
         }
         // Removal in OnDestroy works with a fresh delegate because delegates compare equal by
         // target and method.
-        GInput.OnSwipeEvent += new TouchDetection.OnTouchEventDelegate(HandleGInputOnSwipeEvent);
+        GInput.OnSwipeEvent += new InputDelegates.OnTouchEventDelegate(HandleGInputOnSwipeEvent);
     }
 
     void HandleGInputOnSwipeEvent(TouchInformation _ti)
@@ -118,7 +118,7 @@ public class GameSelect : GameComponent
 
     private void OnDestroy()
     {
-        GInput.OnSwipeEvent -= new TouchDetection.OnTouchEventDelegate(HandleGInputOnSwipeEvent);
+        GInput.OnSwipeEvent -= new InputDelegates.OnTouchEventDelegate(HandleGInputOnSwipeEvent);
     }
 
     public void OnDisable()

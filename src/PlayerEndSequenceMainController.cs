@@ -60,15 +60,13 @@ public class PlayerEndSequenceMainController : GameComponent {
 			Init();
 		}
 		
-		// Not chained with else, so after 45 s the stage-2 block below also runs and effects are
-		// applied twice per frame.
 		if(m_animationTime > m_stepOffset[3]) {
 			FadeInEndTitles(3);
 			FadeInFlare(2);
 			CameraSmoothLook(1);
 			MoveSwarmToPlayer(1);
 			MovePlayerUp(1);
-		}
+		} else
 		
 		if(m_animationTime > m_stepOffset[2]) {
 			FadeInFlare(2);

@@ -25,9 +25,7 @@ public class SparkTargetLine : GameComponent {
 			m_lineRenderer.SetPosition(i, GetPosition(i));
 		}
 		
-		// The last vertex reuses the first point, so the line ends back at the source, not at the
-		// target.
-		m_lineRenderer.SetPosition(m_subdivisionCount, pos);
+		m_lineRenderer.SetPosition(m_subdivisionCount, GetPosition(m_subdivisionCount));
 	}
 	
 	private Vector3 GetPosition(int _i) {

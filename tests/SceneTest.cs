@@ -1,0 +1,63 @@
+using UnityEngine;
+using System.Linq;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Each test starts on an empty stand-in engine, with its own save folder and default options.</summary>
+public abstract class SceneTest
+{
+    protected SceneTest()
+    {
+        Host.Reset();
+        Application.persistentDataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "marble-tests", System.Guid.NewGuid().ToString());
+        GOptions.IsOptionsDialogVisible = false;
+        GOptions.IsMusicOn = GOptions.IsSoundOn = GOptions.ShowTouchFeedBack = true;
+        GOptions.SetQuality(2);
+        GLoca.currentLanguage = ELanguages.English;
+        GPlayer.SetCanChangeColor(true);
+        GCamera.SetDesiredCameraDistance(GCamera.kDefaultDistance, Vector2.zero);
+        MainMenu.menuIdx = 0;
+    }
+
+    protected static void Frames(int _n)
+    {
+        for (int i = 0; i < _n; i++) Host.Frame();
+    }
+
+    /// <summary>Builds a scene as level 0 and runs its first frame.</summary>
+    protected static void Scene(System.Action _build)
+    {
+        Host.RegisterLevel(0, _build);
+        Host.Start();
+        Host.Frame();
+    }
+
+    /// <summary>Starts the example's game, as the program does, and opens level _level through the game's own calls.</summary>
+    protected static void StartGame(int _level = 1)
+    {
+        Levels.Register();
+        Host.Start();
+        Frames(2);
+        if (_level != 1) { GLevels.LoadLevel(_level); Host.Frame(); }
+    }
+
+    protected static void Press(params KeyCode[] _keys)
+    {
+        Input.SetKeys(_keys);
+        Host.Frame();
+        Input.SetKeys();
+    }
+
+    protected static void Click(string _text, int _nth = 0)
+    {
+        GUIControl c = GUI.Controls.Where(x => x.Text == _text).ElementAt(_nth);
+        Input.Click(c.Center.x, c.Center.y);
+        Host.Frame();
+    }
+
+    protected static T Find<T>() where T : Object
+    {
+        return Object.FindObjectOfType(typeof(T)) as T;
+    }
+}
