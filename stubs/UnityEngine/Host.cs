@@ -180,7 +180,7 @@ namespace UnityEngine
                 clone.transform.position = _position ?? source.transform.position;
                 clone.transform.rotation = _rotation ?? source.transform.rotation;
                 foreach (KeyValuePair<object, object> pair in map)
-                    if (pair.Key is Component) CopyFields(pair.Key, pair.Value, map);
+                    if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
             });
             return comp != null ? (Object)map[comp] : clone;
         }
