@@ -20,6 +20,26 @@ public abstract class SceneTest
         MainMenu.menuIdx = 0;
     }
 
+    /// <summary>A scene with the ball on its ground, the colours, and what _extra adds.</summary>
+    protected static PlayerController2 BallScene(Vector3 _ball, System.Action _extra)
+    {
+        PlayerController2 pc = null;
+        Scene(() =>
+        {
+            pc = Levels.Ball(_ball);
+            Levels.Make("Materials", Vector3.zero).AddComponent<MaterialProvider>();
+            _extra();
+        });
+        return pc;
+    }
+
+    protected static GameObject Box(string _name, Vector3 _position, Vector3 _size)
+    {
+        GameObject go = Levels.Make(_name, _position);
+        go.AddComponent<BoxCollider>().size = _size;
+        return go;
+    }
+
     protected static void Frames(int _n)
     {
         for (int i = 0; i < _n; i++) Host.Frame();
