@@ -33,6 +33,8 @@ public class IntroTests : SceneTest
     public void HoldingATouchCountsDownAndSkipsTheIntro()
     {
         StartGame(3);
+        Host.Frame();
+        Assert.DoesNotContain("Skipping", GUI.ScreenText);
         Input.SetTouch(1, 600, 300);
         Host.Frame();
         Assert.Contains("Skipping in 3", GUI.ScreenText);

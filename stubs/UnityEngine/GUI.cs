@@ -1,6 +1,7 @@
 // Stand-in for the engine's immediate GUI (UnityEngine.GUI, GUILayout, GUISkin, GUIStyle): it
 // draws nothing, but records each control's text or texture and rectangle (screen pixels, y down)
-// so the host can read the screen, and a button returns true in the frame the host clicks inside it.
+// so the host can read the screen (what is drawn with an alpha under one 8-bit step is not seen,
+// so not recorded), and a button returns true in the frame the host clicks inside it.
 // GUILayout places controls in a plain stack: each is 10 pixels a character wide (at least 20)
 // and 30 pixels high, or its style's fixed height.
 using System.Collections.Generic;
@@ -67,7 +68,7 @@ namespace UnityEngine
         {
             Vector2 o = s_offsets.Peek();
             Rect r = new Rect(_r.x + o.x, _r.y + o.y, _r.width, _r.height);
-            s_controls.Add(new GUIControl { Text = _text ?? "", Rect = r, IsButton = _button, Texture = _texture });
+            if (color.a >= 1f / 255 || _button) s_controls.Add(new GUIControl { Text = color.a >= 1f / 255 ? _text ?? "" : "", Rect = r, IsButton = _button, Texture = _texture });
             Vector3 m = Input.mousePosition;
             return _button && enabled && Input.GetMouseButtonDown(0) && r.Contains(new Vector2(m.x, Screen.height - m.y));
         }
