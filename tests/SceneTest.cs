@@ -4,8 +4,8 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Each test starts on an empty stand-in engine, with its own save folder and default options.</summary>
-public abstract class SceneTest
+/// <summary>Each test starts on an empty stand-in engine, with its own save folder and default options, and fails if a script threw.</summary>
+public abstract class SceneTest : System.IDisposable
 {
     protected SceneTest()
     {
@@ -18,6 +18,11 @@ public abstract class SceneTest
         GPlayer.SetCanChangeColor(true);
         GCamera.SetDesiredCameraDistance(GCamera.kDefaultDistance, Vector2.zero);
         MainMenu.menuIdx = 0;
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Host.Exceptions);
     }
 
     /// <summary>A scene with the ball on its ground, the colours, and what _extra adds.</summary>
