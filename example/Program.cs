@@ -24,12 +24,12 @@ public static class Program
         {
             string[] w = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int frames = 1, finger = -1;
-            Input.SetKeys();
+            Host.SetKeys();
             if (w.Length == 2 && w[0] == "wait") frames = int.Parse(w[1]);
-            else if (w.Length == 3 && w[0] == "click") Input.Click(float.Parse(w[1]), float.Parse(w[2]));
-            else if (w.Length == 4 && w[0] == "touch") Input.SetTouch(finger = int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3]));
-            else Input.SetKeys(w.Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k)).ToArray());
-            foreach (int id in Input.TouchIds) if (id != finger) Input.LiftTouch(id);
+            else if (w.Length == 3 && w[0] == "click") Host.Click(float.Parse(w[1]), float.Parse(w[2]));
+            else if (w.Length == 4 && w[0] == "touch") Host.SetTouch(finger = int.Parse(w[1]), float.Parse(w[2]), float.Parse(w[3]));
+            else Host.SetKeys(w.Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k)).ToArray());
+            foreach (int id in Host.TouchIds) if (id != finger) Host.LiftTouch(id);
             for (int i = 0; i < frames && !Host.HasQuit; i++)
             {
                 Host.Frame();
@@ -48,7 +48,7 @@ public static class Program
             s_level = Application.loadedLevel;
             Console.WriteLine("level " + s_level);
         }
-        string screen = string.Join("\n", GUI.Controls.Where(c => c.Texture == null)
+        string screen = string.Join("\n", Host.Controls.Where(c => c.Texture == null)
             .Select(c => string.Format("  {0} @{1:0},{2:0}", c.Text == "" ? "[button]" : c.Text, c.Center.x, c.Center.y)));
         if (screen != s_screen)
         {

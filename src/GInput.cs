@@ -149,13 +149,7 @@ public class GInput : MonoBehaviour
     /// <summary>Drops an ended touch once no mapping holds it.</summary>
     void Forget(int _fingerId)
     {
-        bool ended = true;
-        for (int i = 0; i < Input.touchCount; i++)
-        {
-            Touch t = Input.GetTouch(i);
-            ended &= t.fingerId != _fingerId || t.phase == TouchPhase.Ended;
-        }
-        if (ended && m_keyMappings.TrueForAll(km => km.GetTouchId() != _fingerId))
+        if (m_keyMappings.TrueForAll(km => km.GetTouchId() != _fingerId))
         {
             m_touches.Remove(_fingerId);
         }

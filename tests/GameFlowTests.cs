@@ -45,10 +45,10 @@ public class GameFlowTests : SceneTest
     {
         StartGame();
         Frames(250);
-        Input.Click(640, 277);
+        Host.Click(640, 277);
         Host.Frame();
         Assert.True(Host.HasQuit);
-        Input.Click(640, 443);
+        Host.Click(640, 443);
         Host.Frame();
         Assert.Equal(2, Application.loadedLevel);
     }
@@ -58,10 +58,10 @@ public class GameFlowTests : SceneTest
     {
         StartGame();
         AudioSource music = Game.instance.GetComponent<AudioSource>();
-        Input.Click(10, 710);
+        Host.Click(10, 710);
         Host.Frame();
         Assert.True(GOptions.IsOptionsDialogVisible);
-        Assert.Contains("Options\nMusic\nOn\nOff\nSound", GUI.ScreenText);
+        Assert.Contains("Options\nMusic\nOn\nOff\nSound", Host.ScreenText);
         Assert.True(Find<MainMenu>().IsPaused && Find<MainMenuCamera>().IsPaused);
         Press(KeyCode.DownArrow);
         Assert.Equal(0, MainMenu.menuIdx);
@@ -75,11 +75,11 @@ public class GameFlowTests : SceneTest
         Click("High");
         Host.Frame();
         Assert.Equal(0, GOptions.GetQuality());
-        Assert.Contains("Low", GUI.ScreenText);
+        Assert.Contains("Low", Host.ScreenText);
         Click("On", 2);
         Assert.False(GOptions.ShowTouchFeedBack);
 
-        Input.Click(10, 710);
+        Host.Click(10, 710);
         Host.Frame();
         Assert.False(GOptions.IsOptionsDialogVisible || Find<MainMenu>().IsPaused);
         Press(KeyCode.DownArrow);
@@ -97,13 +97,13 @@ public class GameFlowTests : SceneTest
         Assert.Equal(ELanguages.German, GOptions.Language);
         Assert.Equal("Optionen", GLoca.GetText("OPT_Options"));
         Assert.Equal("Gespielt: 5", GLoca.GetText("GSEL_PlayedTime", 5));
-        Assert.DoesNotContain("Optionen", GUI.ScreenText);
+        Assert.DoesNotContain("Optionen", Host.ScreenText);
         Click("Hier tippen, um in der neuen Sprache neu zu starten");
         Assert.Equal(1, Application.loadedLevel);
         Assert.False(GOptions.IsOptionsDialogVisible);
         GOptions.IsOptionsDialogVisible = true;
         Host.Frame();
-        Assert.StartsWith("Optionen\nMusik\nAn\nAus", GUI.ScreenText);
+        Assert.StartsWith("Optionen\nMusik\nAn\nAus", Host.ScreenText);
         Click("Deutsch");
         Assert.Equal(ELanguages.English, GOptions.Language);
     }

@@ -16,13 +16,13 @@ public class InputTests : SceneTest
 
     void Touch(int _id, float _x, float _y)
     {
-        Input.SetTouch(_id, _x, _y);
+        Host.SetTouch(_id, _x, _y);
         Host.Frame();
     }
 
     void Lift(int _id)
     {
-        Input.LiftTouch(_id);
+        Host.LiftTouch(_id);
         Host.Frame();
     }
 

@@ -9,24 +9,24 @@ public class IntroTests : SceneTest
     {
         StartGame();
         TouchIndicator ti = Find<TouchIndicator>();
-        Input.SetTouch(4, 300, 200);
+        Host.SetTouch(4, 300, 200);
         Frames(2);
-        GUIControl marker = GUI.Controls.Single(c => c.Texture == ti.m_touchTexture);
+        GUIControl marker = Host.Controls.Single(c => c.Texture == ti.m_touchTexture);
         Assert.Equal(new Vector2(300, 200), marker.Center);
         GOptions.ShowTouchFeedBack = false;
         Host.Frame();
-        Assert.DoesNotContain(GUI.Controls, c => c.Texture == ti.m_touchTexture);
+        Assert.DoesNotContain(Host.Controls, c => c.Texture == ti.m_touchTexture);
 
         GOptions.ShowTouchFeedBack = true;
-        Input.LiftTouch(4);
+        Host.LiftTouch(4);
         GLevels.LoadLevel(4);
         Frames(2);
-        Input.SetTouch(5, 200, 300);
+        Host.SetTouch(5, 200, 300);
         Frames(2);
-        Input.SetTouch(5, 230, 300);
+        Host.SetTouch(5, 230, 300);
         Host.Frame();
-        Assert.Equal(new Vector2(200, 300), GUI.Controls.Single(c => c.Texture == ti.m_padTexture).Center);
-        Assert.Equal(new Vector2(230, 300), GUI.Controls.Single(c => c.Texture == ti.m_touchTexture).Center);
+        Assert.Equal(new Vector2(200, 300), Host.Controls.Single(c => c.Texture == ti.m_padTexture).Center);
+        Assert.Equal(new Vector2(230, 300), Host.Controls.Single(c => c.Texture == ti.m_touchTexture).Center);
     }
 
     [Fact]
@@ -34,12 +34,12 @@ public class IntroTests : SceneTest
     {
         StartGame(3);
         Host.Frame();
-        Assert.DoesNotContain("Skipping", GUI.ScreenText);
-        Input.SetTouch(1, 600, 300);
+        Assert.DoesNotContain("Skipping", Host.ScreenText);
+        Host.SetTouch(1, 600, 300);
         Host.Frame();
-        Assert.Contains("Skipping in 3", GUI.ScreenText);
+        Assert.Contains("Skipping in 3", Host.ScreenText);
         Frames(60);
-        Assert.Contains("Skipping in 2", GUI.ScreenText);
+        Assert.Contains("Skipping in 2", Host.ScreenText);
         Frames(90);
         Assert.Equal(4, Application.loadedLevel);
     }

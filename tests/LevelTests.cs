@@ -7,9 +7,9 @@ public class LevelTests : SceneTest
 
     static void Hold(int _frames, params KeyCode[] _keys)
     {
-        Input.SetKeys(_keys);
+        Host.SetKeys(_keys);
         Frames(_frames);
-        Input.SetKeys();
+        Host.SetKeys();
     }
 
     [Fact]
@@ -30,9 +30,9 @@ public class LevelTests : SceneTest
     {
         StartGame(4);
         Frames(5);
-        Input.SetTouch(1, 200, 300);
+        Host.SetTouch(1, 200, 300);
         Host.Frame();
-        Input.SetTouch(1, 260, 300);
+        Host.SetTouch(1, 260, 300);
         Frames(25);
         Assert.True(Ball.rigidbody.velocity.x < -4);
     }
@@ -71,7 +71,7 @@ public class LevelTests : SceneTest
         Assert.True(Ball.m_beamFX.GetComponent<MeshRenderer>().enabled);
         Frames(100);
         Assert.True(Vector3.Distance(Ball.transform.position, new Vector3(-8, 2, -3)) < 0.5f);
-        Assert.Contains("Level complete\nPress a key or touch the screen to go on", GUI.ScreenText);
+        Assert.Contains("Level complete\nPress a key or touch the screen to go on", Host.ScreenText);
         Press(KeyCode.Space);
         Assert.Equal(19, GCamera.cameraDistance);
         Frames(25);
@@ -82,8 +82,8 @@ public class LevelTests : SceneTest
 
         Game.instance.ShowSaveGameSelect();
         Frames(2);
-        Assert.Contains("Played: 00:03", GUI.ScreenText);
-        Assert.Contains("Last played: " + new System.DateTime(e.m_timeStamp).ToLocalTime().ToShortTimeString(), GUI.ScreenText);
+        Assert.Contains("Played: 00:03", Host.ScreenText);
+        Assert.Contains("Last played: " + new System.DateTime(e.m_timeStamp).ToLocalTime().ToShortTimeString(), Host.ScreenText);
     }
 
     [Fact]
@@ -168,9 +168,9 @@ public class LevelTests : SceneTest
         Assert.Equal(0, Find<PlayerEndSequenceMainController>().m_exitFlare.brightness);
         Frames(500);
         Assert.True(Find<PlayerEndSequenceMainController>().m_exitFlare.brightness > 0);
-        Assert.DoesNotContain("The End", GUI.ScreenText);
+        Assert.DoesNotContain("The End", Host.ScreenText);
         Frames(501);
-        Assert.Contains("The End", GUI.ScreenText);
+        Assert.Contains("The End", Host.ScreenText);
         Transform swarm = Find<Swarm>().transform;
         Vector3 before = swarm.position;
         Host.Frame();

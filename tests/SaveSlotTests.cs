@@ -15,7 +15,7 @@ public class SaveSlotTests : SceneTest
         SelectableGame marble = Find<SelectableGame>();
         Frames(40);
         Assert.Equal(1, marble.m_gameIdx);
-        Assert.Contains("No saved game", GUI.ScreenText);
+        Assert.Contains("No saved game", Host.ScreenText);
         Press(KeyCode.LeftArrow);
         Host.Frame();
         Assert.Equal(1, marble.m_gameIdx);
@@ -23,19 +23,19 @@ public class SaveSlotTests : SceneTest
         Host.Frame();
         Assert.Equal(2, marble.m_gameIdx);
         Frames(40);
-        Input.Click(1190, 98);
+        Host.Click(1190, 98);
         Host.Frame();
         Assert.Equal(3, marble.m_gameIdx);
         Frames(40);
-        Input.SetTouch(1, 1000, 300);
+        Host.SetTouch(1, 1000, 300);
         Host.Frame();
-        Input.SetTouch(1, 1200, 300);
+        Host.SetTouch(1, 1200, 300);
         Host.Frame();
-        Input.LiftTouch(1);
+        Host.LiftTouch(1);
         Host.Frame();
         Assert.Equal(2, marble.m_gameIdx);
         Frames(40);
-        Input.Click(90, 98);
+        Host.Click(90, 98);
         Host.Frame();
         Assert.Equal(1, marble.m_gameIdx);
     }
@@ -57,8 +57,8 @@ public class SaveSlotTests : SceneTest
         Frames(40);
         Press(KeyCode.RightArrow);
         Frames(40);
-        Assert.DoesNotContain("No saved game", GUI.ScreenText);
-        Input.Click(640, 360);
+        Assert.DoesNotContain("No saved game", Host.ScreenText);
+        Host.Click(640, 360);
         Host.Frame();
         Assert.Equal(4, Application.loadedLevel);
         Assert.Equal(2, Game.instance.m_currentLevelIndex);
@@ -71,12 +71,12 @@ public class SaveSlotTests : SceneTest
         StartGame(2);
         Frames(40);
         Assert.NotNull(Find<RemoveSaveGame>());
-        Input.Click(889, 485);
+        Host.Click(889, 485);
         Frames(2);
         Assert.Null(Find<RemoveSaveGame>());
         Assert.Null(Game.instance.m_gameSaveGames.GetSaveGameEntry(1));
         Assert.Null(Saved(1));
         Frames(40);
-        Assert.Contains("No saved game", GUI.ScreenText);
+        Assert.Contains("No saved game", Host.ScreenText);
     }
 }

@@ -69,15 +69,15 @@ public abstract class SceneTest : System.IDisposable
 
     protected static void Press(params KeyCode[] _keys)
     {
-        Input.SetKeys(_keys);
+        Host.SetKeys(_keys);
         Host.Frame();
-        Input.SetKeys();
+        Host.SetKeys();
     }
 
     protected static void Click(string _text, int _nth = 0)
     {
-        GUIControl c = GUI.Controls.Where(x => x.Text == _text).ElementAt(_nth);
-        Input.Click(c.Center.x, c.Center.y);
+        GUIControl c = Host.Controls.Where(x => x.Text == _text).ElementAt(_nth);
+        Host.Click(c.Center.x, c.Center.y);
         Host.Frame();
     }
 

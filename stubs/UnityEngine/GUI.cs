@@ -53,9 +53,6 @@ namespace UnityEngine
         internal static List<GUIControl> s_controls = new List<GUIControl>();
         static Stack<Vector2> s_offsets = new Stack<Vector2>();
 
-        /// <summary>Host: the controls drawn in the last frame, and their text, one a line.</summary>
-        public static List<GUIControl> Controls { get { return s_controls; } }
-        public static string ScreenText { get { return string.Join("\n", s_controls.Where(c => c.Text != "").Select(c => c.Text)); } }
 
         internal static void Reset()
         {

@@ -25,6 +25,18 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by scripts, which the frame logs and goes past.</summary>
         public static List<Exception> Exceptions { get { return s_exceptions; } }
 
+        /// <summary>The keys held from the next frame on.</summary>
+        public static void SetKeys(params KeyCode[] _keys) { Input.SetKeys(_keys); }
+        /// <summary>A click of the left button at this point (pixels from the bottom left) in the next frame.</summary>
+        public static void Click(float _x, float _y) { Input.Click(_x, _y); }
+        /// <summary>A finger down or moved; it stays down until lifted.</summary>
+        public static void SetTouch(int _id, float _x, float _y) { Input.SetTouch(_id, _x, _y); }
+        public static void LiftTouch(int _id) { Input.LiftTouch(_id); }
+        public static IEnumerable<int> TouchIds { get { return Input.TouchIds; } }
+        /// <summary>The controls drawn in the last frame, and their text, one a line.</summary>
+        public static List<GUIControl> Controls { get { return GUI.s_controls; } }
+        public static string ScreenText { get { return string.Join("\n", GUI.s_controls.Where(c => c.Text != "").Select(c => c.Text)); } }
+
         /// <summary>Removes every object and level and sets the clock, input and screen back.</summary>
         public static void Reset()
         {

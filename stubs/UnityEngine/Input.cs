@@ -1,5 +1,5 @@
-// Stand-in for the engine's input (UnityEngine.Input): the host sets keys, mouse, touches and
-// acceleration; the scripts read them as the engine gives them. Touches and the mouse use screen
+// Stand-in for the engine's input (UnityEngine.Input): the host sets keys, mouse and touches (through
+// Host) and acceleration; the scripts read them as the engine gives them. Touches and the mouse use screen
 // pixels with y up from the bottom; the first touch that begins also acts as a mouse click.
 using System.Collections.Generic;
 using System.Linq;
@@ -34,14 +34,11 @@ namespace UnityEngine
             s_touches = new Touch[0]; s_click = s_nextClick = false; acceleration = Vector3.zero;
         }
 
-        /// <summary>Host: the keys held from the next frame on.</summary>
-        public static void SetKeys(params KeyCode[] _keys) { s_next = new HashSet<KeyCode>(_keys); }
-        /// <summary>Host: a click of the left button at this point in the next frame.</summary>
-        public static void Click(float _x, float _y) { s_nextClick = true; s_nextMouse = new Vector3(_x, _y, 0); }
-        /// <summary>Host: a finger down or moved; it stays down until lifted.</summary>
-        public static void SetTouch(int _id, float _x, float _y) { s_nextFingers[_id] = new Vector2(_x, _y); }
-        public static void LiftTouch(int _id) { s_nextFingers.Remove(_id); }
-        public static IEnumerable<int> TouchIds { get { return s_nextFingers.Keys.ToArray(); } }
+        internal static void SetKeys(params KeyCode[] _keys) { s_next = new HashSet<KeyCode>(_keys); }
+        internal static void Click(float _x, float _y) { s_nextClick = true; s_nextMouse = new Vector3(_x, _y, 0); }
+        internal static void SetTouch(int _id, float _x, float _y) { s_nextFingers[_id] = new Vector2(_x, _y); }
+        internal static void LiftTouch(int _id) { s_nextFingers.Remove(_id); }
+        internal static IEnumerable<int> TouchIds { get { return s_nextFingers.Keys.ToArray(); } }
 
         internal static void NextFrame()
         {
