@@ -158,13 +158,7 @@ namespace UnityEngine
         internal static Dictionary<Tuple<Collider, Collider>, Collision[]> s_contacts = new Dictionary<Tuple<Collider, Collider>, Collision[]>();
         internal static HashSet<Tuple<Collider, Collider>> s_triggers = new HashSet<Tuple<Collider, Collider>>();
 
-        static List<T> All<T>() where T : Component
-        {
-            List<T> res = new List<T>();
-            foreach (GameObject go in Host.SceneObjects())
-                foreach (Component c in go.m_components) if (c is T && !c.m_destroyed) res.Add((T)c);
-            return res;
-        }
+        static List<T> All<T>() where T : Component { return Object.FindObjectsOfType(typeof(T)).Cast<T>().ToList(); }
 
         public static bool Raycast(Ray _ray, out RaycastHit _hit) { return Raycast(_ray, out _hit, float.PositiveInfinity); }
         public static bool Raycast(Ray _ray, out RaycastHit _hit, float _distance)
