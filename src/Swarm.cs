@@ -153,6 +153,8 @@ public class Swarm : GameComponent {
             float _dist = Vector3.Distance(e.position, n.position);
 
             if (_dist < min_dis1) {
+                min_dis2 = min_dis1;
+                n2 = n1;
                 min_dis1 = _dist;
                 n1 = n;
             }

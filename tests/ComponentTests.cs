@@ -395,6 +395,23 @@ public class ComponentTests : SceneTest
     }
 
     [Fact]
+    public void ASwarmElementKeepsItsSecondNeighbourWhenANearerOneFollows()
+    {
+        Swarm swarm = null;
+        Scene(() =>
+        {
+            swarm = On<Swarm>("Swarm", Vector3.zero);
+            swarm.m_swarmElement = Prefab("Bird");
+            swarm.m_swarmAmount = 3;
+        });
+        swarm.transform.m_children[0].localPosition = new Vector3(10, 0, 0);
+        swarm.transform.m_children[1].localPosition = new Vector3(5, 0, 0);
+        swarm.transform.m_children[2].localPosition = new Vector3(9, 0, 0);
+        Host.Frame();
+        Assert.Empty(Host.Exceptions);
+    }
+
+    [Fact]
     public void RopeGeneratorHangsAChainDrawnByItsLine()
     {
         RopeGenerator rope = null;
