@@ -157,6 +157,7 @@ public static class Levels
         PlayerController2 ball = Ball(new Vector3(0, 0.5f, 0));
         FollowingCamera(ball.transform);
         Make("LevelLeaveDetector", Vector3.zero).AddComponent<LevelLeaveDetector>();
+        Make("NoGravity", Vector3.zero).AddComponent<DisableGravity>().m_usePlayer = true;
         PlayerEndSequenceMainController end = Make("Ending", Vector3.zero).AddComponent<PlayerEndSequenceMainController>();
         end.m_skin = Resources.Load("ui/Skin", typeof(GUISkin)) as GUISkin;
         end.m_exitFlare = Make("ExitFlare", new Vector3(0, 60, 0)).AddComponent<LensFlare>();

@@ -13,8 +13,8 @@ public class UIScreenText
 }
 
 /// <summary>
-/// A full-screen message: while enabled it draws its texture and texts; a key or a touch fades it out
-/// over m_fadeOutTime, and once fully invisible it disables itself.
+/// A full-screen message: while enabled it draws its texture and texts; a key or a touch that begins
+/// fades it out over m_fadeOutTime, and once fully invisible it disables itself.
 /// </summary>
 public class UIFullScreenMessage : GameComponent
 {
@@ -39,7 +39,12 @@ public class UIFullScreenMessage : GameComponent
 
     void Update()
     {
-        if (!m_fading && (Input.anyKeyDown || Input.touchCount > 0))
+        bool touchBegan = false;
+        for (int i = 0; i < Input.touchCount; i++)
+        {
+            touchBegan |= Input.GetTouch(i).phase == TouchPhase.Began;
+        }
+        if (!m_fading && (Input.anyKeyDown || touchBegan))
         {
             m_fading = true;
             if (OnStartFadeOut != null)

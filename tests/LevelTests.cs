@@ -26,7 +26,7 @@ public class LevelTests : SceneTest
     }
 
     [Fact]
-    public void TouchHeldOnTheLeftAndMovedRightRollsAsTheRightArrowDoes()
+    public void ATouchHeldOnTheLeftRollsTheBallIntoTheGateAndOnlyANewTouchGoesOn()
     {
         StartGame(4);
         Frames(5);
@@ -35,6 +35,11 @@ public class LevelTests : SceneTest
         Host.SetTouch(1, 260, 300);
         Frames(25);
         Assert.True(Ball.rigidbody.velocity.x < -4);
+        Frames(175);
+        Assert.Contains("Level complete\nPress a key or touch the screen to go on", Host.ScreenText);
+        Host.SetTouch(2, 900, 300);
+        Frames(25);
+        Assert.Equal(5, Application.loadedLevel);
     }
 
     float JumpHeight(int _heldFrames)
@@ -133,6 +138,25 @@ public class LevelTests : SceneTest
         Frames(2);
         Assert.Equal(3, GPlayer.CurrentPlayerColor);
         Assert.True(Ball.transform.position.x > 12.03f);
+    }
+
+    [Fact]
+    public void TheBallRidesAMovingPlatformJumpsAndRollsOffIt()
+    {
+        StartGame(4);
+        Host.Frame();
+        Ball.transform.position = new Vector3(12, 0.5f, 0);
+        Frames(5);
+        Transform platform = Find<ColoredMesh>().transform;
+        Hold(3, KeyCode.Space);
+        float top = 0;
+        for (int i = 0; i < 40; i++, Host.Frame()) top = Mathf.Max(top, Ball.transform.position.y);
+        Assert.True(top > 0.65f);
+        float offset = Ball.transform.position.x - platform.position.x;
+        Frames(30);
+        Assert.InRange(Ball.transform.position.x - platform.position.x, offset - 0.05f, offset + 0.05f);
+        Hold(40, KeyCode.LeftArrow);
+        Assert.True(Ball.transform.position.x - platform.position.x > 1.5f);
     }
 
     [Fact]

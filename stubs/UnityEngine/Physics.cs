@@ -182,7 +182,7 @@ namespace UnityEngine
                 if (!rb.isKinematic)
                 {
                     rb.velocity += rb.m_velocityChange + (rb.m_force + (rb.useGravity ? s_gravity : Vector3.zero)) * _dt;
-                    rb.transform.position = rb.m_movePosition ?? rb.transform.position + rb.velocity * _dt;
+                    rb.transform.position = (rb.m_movePosition ?? rb.transform.position) + rb.velocity * _dt;
                     float w = rb.angularVelocity.magnitude;
                     if (w > 0) rb.transform.rotation = Quaternion.AngleAxis(w * _dt * Mathf.Rad2Deg, rb.angularVelocity) * rb.transform.rotation;
                 }
@@ -200,7 +200,7 @@ namespace UnityEngine
                 foreach (Collider other in colliders)
                 {
                     Rigidbody orb = other.attachedRigidbody;
-                    if (orb == rb || contacts.ContainsKey(Tuple.Create(other, body)) || triggers.Contains(Tuple.Create(other, body))) continue;
+                    if (orb == rb || (rb.isKinematic && orb != null && !orb.isKinematic) || contacts.ContainsKey(Tuple.Create(other, body)) || triggers.Contains(Tuple.Create(other, body))) continue;
                     Vector3 c = body.WorldCenter, q = other.ClosestPoint(c);
                     float r = body.BoundingRadius, dist = (c - q).magnitude;
                     Tuple<Collider, Collider> key = Tuple.Create(body, other);
