@@ -55,6 +55,7 @@ public static class GOptions
     public static void SetQuality(int _quality)
     {
         s_quality = _quality;
+        QualitySettings.SetQualityLevel(_quality);
     }
 
     public static int NextQuality

@@ -22,6 +22,8 @@ public static class UIHelpers
             if (s_whiteTexture == null)
             {
                 s_whiteTexture = new Texture2D(1, 1);
+                s_whiteTexture.SetPixel(0, 0, Color.white);
+                s_whiteTexture.Apply();
             }
             return s_whiteTexture;
         }

@@ -76,6 +76,9 @@ public class GameFlowTests : SceneTest
         Host.Frame();
         Assert.Equal(0, GOptions.GetQuality());
         Assert.Contains("Low", Host.ScreenText);
+        Click("Low");
+        Host.Frame();
+        Assert.Equal(1, QualitySettings.s_level);
         Click("On", 2);
         Assert.False(GOptions.ShowTouchFeedBack);
 

@@ -143,6 +143,12 @@ namespace UnityEngine
         public static Material skybox;
     }
 
+    public static class QualitySettings
+    {
+        internal static int s_level;
+        public static void SetQualityLevel(int _level) { s_level = _level; }
+    }
+
     public static class Gizmos
     {
         public static Color color;
@@ -163,6 +169,9 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public Texture2D(int _width, int _height) : base(_width, _height) { }
+        internal Color[] m_pixels;
+        public Texture2D(int _width, int _height) : base(_width, _height) { m_pixels = new Color[_width * _height]; }
+        public void SetPixel(int _x, int _y, Color _color) { m_pixels[_y * width + _x] = _color; }
+        public void Apply() { }
     }
 }
