@@ -65,9 +65,9 @@ public static class Levels
         select.m_newNumberPosition = new Vector3(0, 0, -1);
         select.m_removeSaveGamePrefab = remove.transform;
         select.m_removeSaveGamePosition = new Vector3(2, 1, 0);
-        select.m_skin = Resources.Load("ui/Skin", typeof(GUISkin)) as GUISkin;
+        select.m_skin = Helpers.GetResource<GUISkin>("ui/Skin");
         select.m_textStyle = "SaveText";
-        select.m_barBackground = Resources.Load("ui/Bar", typeof(Texture2D)) as Texture2D;
+        select.m_barBackground = Helpers.GetResource<Texture2D>("ui/Bar");
     }
 
     static void Intro()
@@ -76,7 +76,7 @@ public static class Levels
         GameObject intro = Make("Intro", Vector3.zero);
         intro.AddComponent<GameStory>().m_colors = new Color[] { Color.white, Color.green, Color.blue, Color.magenta };
         SkipOnTouch skip = intro.AddComponent<SkipOnTouch>();
-        skip.m_holdToSkipSkin = Resources.Load("ui/Skin", typeof(GUISkin)) as GUISkin;
+        skip.m_holdToSkipSkin = Helpers.GetResource<GUISkin>("ui/Skin");
         skip.m_styleName = "SkipText";
         skip.m_levelIdx = 4;
         intro.AddComponent<TimedLevelChange>().m_levelIdx = 4;
@@ -159,7 +159,7 @@ public static class Levels
         Make("LevelLeaveDetector", Vector3.zero).AddComponent<LevelLeaveDetector>();
         Make("NoGravity", Vector3.zero).AddComponent<DisableGravity>().m_usePlayer = true;
         PlayerEndSequenceMainController end = Make("Ending", Vector3.zero).AddComponent<PlayerEndSequenceMainController>();
-        end.m_skin = Resources.Load("ui/Skin", typeof(GUISkin)) as GUISkin;
+        end.m_skin = Helpers.GetResource<GUISkin>("ui/Skin");
         end.m_exitFlare = Make("ExitFlare", new Vector3(0, 60, 0)).AddComponent<LensFlare>();
         end.m_exitFlare.brightness = 0;
         end.m_endSwarm = Make("Swarm", new Vector3(0, -20, 0)).AddComponent<Swarm>();

@@ -23,7 +23,7 @@ public static class GLoca
         if (s_texts == null)
         {
             s_texts = new Dictionary<string, string[]>();
-            TextAsset file = Resources.Load("loca", typeof(TextAsset)) as TextAsset;
+            TextAsset file = Helpers.GetResource<TextAsset>("loca");
             string[] lines = file.text.Replace("\r", "").Split('\n');
             for (int i = 1; i < lines.Length; i++)
             {

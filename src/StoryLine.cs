@@ -25,7 +25,7 @@ public class StoryLine
     public static StoryLine Load()
     {
         StoryLine story = new StoryLine();
-        TextAsset file = Resources.Load("story", typeof(TextAsset)) as TextAsset;
+        TextAsset file = Helpers.GetResource<TextAsset>("story");
         foreach (string line in file.text.Replace("\r", "").Split('\n'))
         {
             string[] cells = line.Split('\t');
