@@ -170,8 +170,13 @@ namespace UnityEngine
     public class Texture2D : Texture
     {
         internal Color[] m_pixels;
-        public Texture2D(int _width, int _height) : base(_width, _height) { m_pixels = new Color[_width * _height]; }
-        public void SetPixel(int _x, int _y, Color _color) { m_pixels[_y * width + _x] = _color; }
+        public Texture2D(int _width, int _height) : base(_width, _height) { }
+        /// <summary>The pixels are made on the first write, so loaded images hold none.</summary>
+        public void SetPixel(int _x, int _y, Color _color)
+        {
+            if (m_pixels == null) m_pixels = new Color[width * height];
+            m_pixels[_y * width + _x] = _color;
+        }
         public void Apply() { }
     }
 }
