@@ -65,7 +65,8 @@ namespace UnityEngine
         {
             Vector2 o = s_offsets.Peek();
             Rect r = new Rect(_r.x + o.x, _r.y + o.y, _r.width, _r.height);
-            if (color.a >= 1f / 255 || _button) s_controls.Add(new GUIControl { Text = color.a >= 1f / 255 ? _text ?? "" : "", Rect = r, IsButton = _button, Texture = _texture });
+            bool seen = color.a >= 1f / 255;
+            if (seen || _button) s_controls.Add(new GUIControl { Text = seen ? _text ?? "" : "", Rect = r, IsButton = _button, Texture = _texture });
             Vector3 m = Input.mousePosition;
             return _button && enabled && Input.GetMouseButtonDown(0) && r.Contains(new Vector2(m.x, Screen.height - m.y));
         }
