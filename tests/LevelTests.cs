@@ -5,13 +5,6 @@ public class LevelTests : SceneTest
 {
     static PlayerController2 Ball { get { return GPlayer.PlayerController; } }
 
-    static void Hold(int _frames, params KeyCode[] _keys)
-    {
-        Host.SetKeys(_keys);
-        Frames(_frames);
-        Host.SetKeys();
-    }
-
     [Fact]
     public void ArrowsRollTheBallAndAReversalDampsItsSpeed()
     {

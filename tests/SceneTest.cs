@@ -69,8 +69,13 @@ public abstract class SceneTest : System.IDisposable
 
     protected static void Press(params KeyCode[] _keys)
     {
+        Hold(1, _keys);
+    }
+
+    protected static void Hold(int _frames, params KeyCode[] _keys)
+    {
         Host.SetKeys(_keys);
-        Host.Frame();
+        Frames(_frames);
         Host.SetKeys();
     }
 
