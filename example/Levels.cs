@@ -50,7 +50,7 @@ public static class Levels
         return button;
     }
 
-    static void SaveSlots()
+    public static void SaveSlots()
     {
         LevelSelectCamera cam = MainCamera(Vector3.zero).gameObject.AddComponent<LevelSelectCamera>();
         cam.m_cameraPosition = new Vector3(0, 0, -5);

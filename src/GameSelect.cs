@@ -86,8 +86,9 @@ public class GameSelect : GameComponent
 
         m_selectableGame = m_gameSelectMarble.GetComponent<SelectableGame>();
 
-        // Level index 0 opens on slot 1; otherwise the slot equal to that index is shown.
-        if (Game.instance != null && Game.instance.m_currentLevelIndex == 0)
+        // With no game yet or level index 0 it opens on slot 1; otherwise the slot equal to that
+        // index is shown.
+        if (Game.instance == null || Game.instance.m_currentLevelIndex == 0)
         {
             ShowLevel(1);
         }

@@ -41,6 +41,14 @@ public class SaveSlotTests : SceneTest
     }
 
     [Fact]
+    public void WithNoGameYetTheSlotsOpenOnTheFirst()
+    {
+        Game.instance = null;
+        Scene(Levels.SaveSlots);
+        Assert.Equal(1, Find<SelectableGame>().m_gameIdx);
+    }
+
+    [Fact]
     public void ReturnStartsANewSlotAndAClickContinuesASavedOne()
     {
         SaveGameData saves = SaveGameData.Load();
