@@ -62,17 +62,17 @@ public class PathEdge {
     }
 
     public void GenerateMeshData(bool _invertedNormals) {
-        GenerateMeshData(Vector3.zero, Vector3.zero, _invertedNormals);
+        GenerateMeshData(m_normal, m_normal, _invertedNormals);
     }
 
     public void GenerateMeshData(Vector3 _prevNormal, Vector3 _nextNormal, bool _invertedNormals) {
         Vector3[] verts = new Vector3[4];
         // Each end's offset averages this normal with the neighbouring one so adjacent quads meet.
-        // With equal normals the offset is Diameter; with zero neighbour normals it is Diameter/2.
-        Vector3 _dir = (m_normal * Diameter + _prevNormal * Diameter) / 2;
+        // With equal normals the offset is Diameter/2, so the strip is Diameter wide.
+        Vector3 _dir = (m_normal * Diameter + _prevNormal * Diameter) / 4;
         verts[0] = m_pos1 + _dir + new Vector3(0f, 0f, ZOffset);
         verts[1] = m_pos1 - _dir + new Vector3(0f, 0f, ZOffset);
-        _dir = (m_normal * Diameter + _nextNormal * Diameter) / 2;
+        _dir = (m_normal * Diameter + _nextNormal * Diameter) / 4;
         verts[2] = m_pos2 - _dir + new Vector3(0f, 0f, ZOffset);
         verts[3] = m_pos2 + _dir + new Vector3(0f, 0f, ZOffset);
 

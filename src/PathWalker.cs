@@ -21,6 +21,7 @@ public class PathWalker : MonoBehaviour {
     public Transform m_pathWalker;
 
     private int m_curIdx = 0, m_prevColorIdx;
+    private int? m_pathStopElement;
     private float m_frag = 0f;
     private Vector3 m_startPosition;
 
@@ -48,8 +49,9 @@ public class PathWalker : MonoBehaviour {
             if (Application.isPlaying) {
                 // Scales a raw-path index to the smoothed list, e.g. stop 2 of 4 with 32 smoothed
                 // points gives 16. Only while playing, so in edit mode m_stopElement stays a
-                // raw-path index.
-                m_stopElement = (int)(((float)m_stopElement / (float)m_pathElements.Count) * (float)m_bezierPathElements.Count);
+                // raw-path index. The raw index is kept, so enabling again scales it only once.
+                m_pathStopElement = m_pathStopElement ?? m_stopElement;
+                m_stopElement = (int)(((float)m_pathStopElement.Value / (float)m_pathElements.Count) * (float)m_bezierPathElements.Count);
                 m_curIdx = m_stopElement;
             }
         }

@@ -6,7 +6,7 @@ public class PathTests : SceneTest
 {
     static readonly List<PathElement> s_square = Levels.Path(Vector3.zero, 0, new Vector3(2, 0, 0), 1, new Vector3(2, 2, 0), 2, new Vector3(0, 2, 0), 3);
 
-    static ColoredMesh Walk(bool _smooth, float _speed)
+    static ColoredMesh Walk(bool _smooth, float _speed, int _stop = 0)
     {
         ColoredMesh mesh = null;
         Scene(() =>
@@ -22,6 +22,7 @@ public class PathTests : SceneTest
             walker.m_speed = _speed;
             walker.m_useBezierPath = _smooth;
             walker.m_pathElements = s_square;
+            walker.m_stopElement = _stop;
         });
         return mesh;
     }
@@ -57,6 +58,19 @@ public class PathTests : SceneTest
     }
 
     [Fact]
+    public void ASmoothedWalkerReturnsToItsStopElementWhenEnabledAgain()
+    {
+        ColoredMesh mesh = Walk(true, 1, 2);
+        Frames(50);
+        PathWalker walker = Find<PathWalker>();
+        walker.enabled = false;
+        walker.enabled = true;
+        Frames(1);
+        Assert.Equal(2, mesh.m_colorIdx);
+        Assert.True(Vector3.Distance(new Vector3(12, 2, 0), mesh.transform.position) < 0.5f, mesh.transform.position.ToString());
+    }
+
+    [Fact]
     public void PathRendererBuildsAClosedStripOfQuads()
     {
         PathRenderer renderer = null;
@@ -71,6 +85,8 @@ public class PathTests : SceneTest
         Assert.Equal(33 * 4, mesh.vertices.Length);
         Assert.Equal(33 * 6, mesh.triangles.Length);
         Assert.All(mesh.vertices, v => Assert.Equal(-2, v.z, 3));
+        for (int i = 0; i < 33 * 4; i += 4)
+            Assert.InRange(Vector3.Distance(mesh.vertices[i], mesh.vertices[i + 1]), 0.9f, 1.001f);
     }
 
     [Fact]
