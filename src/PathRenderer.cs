@@ -57,9 +57,9 @@ public class PathRenderer : GameComponent {
 
         int count = positions.Length;
 
-        // The walker drops the final point, which closes the loop back at the start; it wraps by
-        // index instead.
-        if (!_forRenderer)
+        // The walker drops the final point of a smoothed path, which closes the loop back at the
+        // start; it wraps by index instead.
+        if (!_forRenderer && _elements.Count >= 3)
             count--;
 
         for (int i = 0; i < count; i++) {
