@@ -16,8 +16,8 @@ public class MainMenuCamera : GameComponent {
 	
 	void Start ()
 	{
-		// m_positions needs at least one entry, or this throws.
-		m_targetPosition = m_positions[0];
+		// Starts at the kept menu selection; m_positions needs an entry for it, or this throws.
+		m_targetPosition = m_positions[MainMenu.menuIdx];
 		// Starts far out so the camera zooms in from 100 to m_radius.
 		m_currentRadius = 100;
 	}

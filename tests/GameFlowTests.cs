@@ -38,6 +38,15 @@ public class GameFlowTests : SceneTest
         Assert.Equal(EGameState.SaveGameSelect, GState.CurrentGameState);
         Press(KeyCode.Escape);
         Assert.Equal(1, Application.loadedLevel);
+
+        Press(KeyCode.DownArrow);
+        Frames(100);
+        Host.Click(640, 430);
+        Host.Frame();
+        Assert.Equal(2, Application.loadedLevel);
+        Press(KeyCode.Escape);
+        Frames(60);
+        Assert.True(Camera.main.transform.position.y < -1);
     }
 
     [Fact]
