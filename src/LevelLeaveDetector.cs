@@ -22,7 +22,6 @@ public class LevelLeaveDetector : GameComponent {
 		if (c != null)
 		{
 			m_player = c.transform;	
-			Debug.DebugBreak();
 		}
 	}
 	

@@ -71,8 +71,6 @@ public class RopeGenerator : MonoBehaviour
 
        
         m_endElement = lastValue;
- 
-        Debug.Break();
 
     }
     void Update()

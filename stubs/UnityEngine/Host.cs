@@ -272,8 +272,6 @@ namespace UnityEngine
     {
         public static void Log(object _message) { Host.Log.Add(_message == null ? "Null" : _message.ToString()); }
         public static void LogError(object _message) { Host.Log.Add("Error: " + _message); }
-        public static void Break() { }
-        public static void DebugBreak() { }
     }
 
     public class TextAsset : Object
