@@ -22,9 +22,9 @@ public class TimedObjectSpawner : MonoBehaviour {
 	
 	void Update () {
 		if(Time.time - m_startTime > m_timeOffset) {
-			// Random.value*Length floors to an index in 0..Length-1; an empty array makes this
+			// Random.Range with ints gives an index in 0..Length-1; an empty array makes this
 			// throw.
-			Transform o = Instantiate(m_objects[(int)(Random.value*m_objects.Length)]) as Transform;
+			Transform o = Instantiate(m_objects[Random.Range(0, m_objects.Length)]) as Transform;
 			o.rotation = Quaternion.Euler(m_rotation);
 			o.position = transform.position;
 			o.localScale = m_scale;

@@ -352,11 +352,12 @@ namespace UnityEngine
         static System.Random s_random = new System.Random();
         public static float value { get { return (float)s_random.NextDouble(); } }
         public static float Range(float min, float max) { return min + (max - min) * value; }
+        public static int Range(int min, int max) { return s_random.Next(min, max); }
         public static Vector3 onUnitSphere
         {
             get
             {
-                float z = Range(-1, 1), a = Range(0, 2 * Mathf.PI), r = (float)Math.Sqrt(1 - z * z);
+                float z = Range(-1f, 1f), a = Range(0, 2 * Mathf.PI), r = (float)Math.Sqrt(1 - z * z);
                 return new Vector3(r * Mathf.Cos(a), r * Mathf.Sin(a), z);
             }
         }
