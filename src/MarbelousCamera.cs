@@ -28,7 +28,9 @@ public class MarbelousCamera : GameComponent {
 			// Yaw is kept within 170..190 degrees and pitch within 5..25, so the view stays near
 			// one heading.
 			eulerLook.y = Mathf.Clamp(eulerLook.y, 180 - 10, 180 + 10);
-			// eulerAngles returns 0..360, so a slight upward pitch near 359 clamps to 25, not 5.
+			// eulerAngles returns 0..360, so a slight upward pitch near 359 is taken as negative
+			// and clamps to 5, not 25.
+			if (eulerLook.x > 180) eulerLook.x -= 360;
 			eulerLook.x = Mathf.Clamp(eulerLook.x, 15 - 10, 15 + 10);
 			transform.rotation = Quaternion.Euler(eulerLook);
 		}
