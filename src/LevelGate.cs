@@ -53,7 +53,7 @@ public class LevelGate : GameComponent {
 		m_endMessage.m_fadeOutTime = 0.5f;
 		// Fade-out start pulls the camera back; full invisibility returns control via
 		// StopPlayerAnimation.
-		m_endMessage.OnFullyInvible += OnEndMessageFullyInvible;
+		m_endMessage.OnFullyInvisible += OnEndMessageFullyInvisible;
 		m_endMessage.OnStartFadeOut += OnStartFadeOut;
 	}
 	
@@ -83,7 +83,7 @@ public class LevelGate : GameComponent {
 		GPlayer.PlayerController.ToggleBeamFX(true);
 	}
 	
-	void OnEndMessageFullyInvible()
+	void OnEndMessageFullyInvisible()
 	{
 		StopPlayerAnimation();	
 	}

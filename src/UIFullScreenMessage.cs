@@ -26,7 +26,7 @@ public class UIFullScreenMessage : GameComponent
     public float m_fadeOutTime = 1f;
 
     public event System.Action OnStartFadeOut;
-    public event System.Action OnFullyInvible;
+    public event System.Action OnFullyInvisible;
 
     float m_alpha;
     bool m_fading;
@@ -59,9 +59,9 @@ public class UIFullScreenMessage : GameComponent
             if (m_alpha <= 0f)
             {
                 enabled = false;
-                if (OnFullyInvible != null)
+                if (OnFullyInvisible != null)
                 {
-                    OnFullyInvible();
+                    OnFullyInvisible();
                 }
             }
         }
