@@ -111,9 +111,9 @@ public class PlayerEndSequenceMainController : GameComponent {
 								Vector3.down * 40.0f + new Vector3(Mathf.Sin(Time.time), 0.0f, Mathf.Cos(Time.time)) * 4, (m_animationTime - m_stepOffset[_stepId]) * 0.01f);
 	}
 	
-	private void MoveSwarmToPlayer(int _stepIp) {
+	private void MoveSwarmToPlayer(int _stepId) {
 		m_endSwarm.enabled = true;
-		m_endSwarm.transform.position += (GPlayer.PlayerTransform.position - m_endSwarm.transform.position) * Mathf.Clamp01((m_animationTime - m_stepOffset[_stepIp]) * 0.2f * Time.deltaTime);
+		m_endSwarm.transform.position += (GPlayer.PlayerTransform.position - m_endSwarm.transform.position) * Mathf.Clamp01((m_animationTime - m_stepOffset[_stepId]) * 0.2f * Time.deltaTime);
 	}
 	
 	private void MovePlayerUp(int _step) {
