@@ -106,11 +106,11 @@ public class RopeGenerator : MonoBehaviour
         Ray cameraRay = Camera.main.ScreenPointToRay(mouse);
 
 
-        float distanceToPlanet;
+        float distanceToPlane;
         Plane plane = new Plane(new Vector3(0, 0, -1), Vector3.zero);
 
         // Plane z = 0 facing -z; the hit point is where the mouse ray crosses the play plane.
-        plane.Raycast(cameraRay, out distanceToPlanet);
-        mouse = cameraRay.GetPoint(distanceToPlanet);
+        plane.Raycast(cameraRay, out distanceToPlane);
+        mouse = cameraRay.GetPoint(distanceToPlane);
     }
 }
