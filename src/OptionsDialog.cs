@@ -35,30 +35,30 @@ public class OptionsDialog : GameComponent {
 	/// <summary>
 	/// Shared by all option buttons; each string selects one setting to toggle or step.
 	/// </summary>
-	void HandleGInputOnTapEvent (string _cnt)
+	void HandleGInputOnTapEvent (string _option)
 	{
-		if(_cnt == "sound") {
+		if(_option == "sound") {
 			GOptions.IsSoundOn = !GOptions.IsSoundOn;
 		}
 		
-		if(_cnt == "music") {
+		if(_option == "music") {
 			GOptions.IsMusicOn = !GOptions.IsMusicOn;
 		}
 		
-		if(_cnt == "lang") {
+		if(_option == "lang") {
 			// Changing language only shows a restart hint; labels are fetched again when the
 			// dialog reopens.
 			GOptions.Language = GOptions.NextLanguage;
 		}
 		
-		if(_cnt == "restart") {
+		if(_option == "restart") {
 			GLogic.Restart();
 		}
-		if(_cnt == "quality") {
+		if(_option == "quality") {
 			GOptions.SetQuality(GOptions.NextQuality);
 		}
 		
-		if(_cnt == "touch") {
+		if(_option == "touch") {
 			GOptions.ShowTouchFeedBack = !GOptions.ShowTouchFeedBack;
 		}
 	}
