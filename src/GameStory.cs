@@ -36,9 +36,9 @@ public class GameStory : GameComponent
     /// <summary>
     /// Wraps the index by the colour count: 5 with 3 colours picks index 2.
     /// </summary>
-    public Color GetForegroundColor(int m_color)
+    public Color GetForegroundColor(int _color)
     {
-        return m_colors[m_color % m_colors.Length];
+        return m_colors[_color % m_colors.Length];
     }
 
     public GUISkin GetSkin()
