@@ -265,7 +265,7 @@ public class GameSelect : GameComponent
             if (sge != null)
             {
                 // Progress is level / (max index - 4). With max index 24, level 10 gives 0.5.
-                tgtProgress = (float) m_currentLevel / (float) (GLevels.GetMaxLevelIdx() - 3 - 1);
+                tgtProgress = (float) m_currentLevel / (GLevels.GetMaxLevelIdx() - 3 - 1);
             }
             else
             {

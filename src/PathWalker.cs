@@ -51,7 +51,7 @@ public class PathWalker : MonoBehaviour {
                 // points gives 16. Only while playing, so in edit mode m_stopElement stays a
                 // raw-path index. The raw index is kept, so enabling again scales it only once.
                 m_pathStopElement = m_pathStopElement ?? m_stopElement;
-                m_stopElement = (int)(((float)m_pathStopElement.Value / (float)m_pathElements.Count) * (float)m_bezierPathElements.Count);
+                m_stopElement = (int)((float)m_pathStopElement.Value / m_pathElements.Count * m_bezierPathElements.Count);
                 m_curIdx = m_stopElement;
             }
         }

@@ -177,7 +177,7 @@ public class PlayerController2 : GameComponent
                 m_jumpCnt--;
                 // The boost fades linearly: with m_maxJumpBoost 15 the steps add 14/15, 13/15 ...
                 // 0 of the acceleration.
-                jumpFrag = (float)m_jumpCnt / (float)m_maxJumpBoost;
+                jumpFrag = (float)m_jumpCnt / m_maxJumpBoost;
                 // Bigger balls jump harder: diameter 3 gives a factor of 1 + 2/5*0.5 = 1.2.
                 rigidbody.velocity = rigidbody.velocity + Vector3.up * m_jumpAcceleration * jumpFrag * (1 + (m_diameter - 1f) / 5f*.5f);
             }
@@ -262,7 +262,7 @@ public class PlayerController2 : GameComponent
             f = Mathf.Max(f, Mathf.Abs(rigidbody.velocity.y + _c.impactForceSum.y));
 
 
-            if ((f > .5f) && (bool)m_hitAudio)
+            if ((f > .5f) && m_hitAudio)
             {
                 f = Mathf.Clamp01(f / 15f);
                 m_hitAudio.volume = f * m_maxHitAudioVolume;

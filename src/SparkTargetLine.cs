@@ -13,7 +13,7 @@ public class SparkTargetLine : GameComponent {
 		}
 		
 		// Needs a LineRenderer on the same object.
-		m_lineRenderer = gameObject.GetComponent<LineRenderer>() as LineRenderer;
+		m_lineRenderer = gameObject.GetComponent<LineRenderer>();
 	}
 	
 	private void FixedUpdate () {
