@@ -324,11 +324,10 @@ public class GameSelect : GameComponent
                 GUILayout.Label(playTime, m_textStyle);
 
 
-                string newTxt = m_LastPlayedTimeLbl;
                 // A DateTime built from ticks has Kind Unspecified, which ToLocalTime treats as
                 // UTC. Only the time of day is shown.
                 System.DateTime dtstmp = new System.DateTime(sge.m_timeStamp);
-                GUILayout.Label(string.Format(newTxt, dtstmp.ToLocalTime().ToShortTimeString()), m_textStyle);
+                GUILayout.Label(string.Format(m_LastPlayedTimeLbl, dtstmp.ToLocalTime().ToShortTimeString()), m_textStyle);
                 GUILayout.EndVertical();
             }
             else

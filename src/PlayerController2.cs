@@ -331,9 +331,7 @@ public class PlayerController2 : GameComponent
         if (IsGrounded)
         {
             // A turn counts for 0.1 s after the input opposed the current velocity.
-            bool turnDetected = m_lastInputDirectionChangeTime + .1f > Time.time;
-
-            return turnDetected;
+            return m_lastInputDirectionChangeTime + .1f > Time.time;
         }
 
         return false;

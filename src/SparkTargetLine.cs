@@ -19,8 +19,7 @@ public class SparkTargetLine : GameComponent {
 	private void FixedUpdate () {
 		// Subdivision count segments need one more vertex than that.
 		m_lineRenderer.SetVertexCount(m_subdivisionCount + 1);
-		Vector3 pos = GetPosition(0);
-		m_lineRenderer.SetPosition(0, pos);
+		m_lineRenderer.SetPosition(0, GetPosition(0));
 		for(int i = 1; i < m_subdivisionCount; i++){
 			m_lineRenderer.SetPosition(i, GetPosition(i));
 		}
