@@ -326,8 +326,8 @@ public class GameSelect : GameComponent
 
                 // A DateTime built from ticks has Kind Unspecified, which ToLocalTime treats as
                 // UTC. Only the time of day is shown.
-                System.DateTime dtstmp = new System.DateTime(sge.m_timeStamp);
-                GUILayout.Label(string.Format(m_LastPlayedTimeLbl, dtstmp.ToLocalTime().ToShortTimeString()), m_textStyle);
+                System.DateTime lastPlayed = new System.DateTime(sge.m_timeStamp);
+                GUILayout.Label(string.Format(m_LastPlayedTimeLbl, lastPlayed.ToLocalTime().ToShortTimeString()), m_textStyle);
                 GUILayout.EndVertical();
             }
             else
