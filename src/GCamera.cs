@@ -10,9 +10,18 @@ public static class GCamera
     public static Vector3 cameraTargetOffset = Vector3.zero;
     public static float cameraDistance = kDefaultDistance;
 
+    static MarbelousCamera s_camera;
+
     public static MarbelousCamera marbelousCamera
     {
-        get { return Object.FindObjectOfType(typeof(MarbelousCamera)) as MarbelousCamera; }
+        get
+        {
+            if (s_camera == null)
+            {
+                s_camera = Object.FindObjectOfType(typeof(MarbelousCamera)) as MarbelousCamera;
+            }
+            return s_camera;
+        }
     }
 
     public static void SetDesiredCameraDistance(float _distance, Vector2 _targetOffset)

@@ -2,13 +2,18 @@ using UnityEngine;
 
 public static class GState
 {
+    static GameState s_state;
+
     /// <summary>The GameState component's value; Invalid while there is none.</summary>
     public static EGameState CurrentGameState
     {
         get
         {
-            GameState state = Object.FindObjectOfType(typeof(GameState)) as GameState;
-            return state != null ? state.CurrentGameState : EGameState.Invalid;
+            if (s_state == null)
+            {
+                s_state = Object.FindObjectOfType(typeof(GameState)) as GameState;
+            }
+            return s_state != null ? s_state.CurrentGameState : EGameState.Invalid;
         }
     }
 }
